@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace VeldaRa.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AboutPage : ContentPage
+    {
+        public AboutPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace VeldaRa.Service
+{
+	public static class EndPoints
+	{
+		public static string Key { get => "YOUR_WHEEL_SIZE_API_KEY"; }
+
+		public static string BaseUrl { get => "https://api.wheel-size.com/v1/"; }
+
+		public static string BaseUrlDortatroApi { get => "http://203.0.113.10:8083/QuaviRoWS/WebServiceVeldaRa.dll/"; }
+	}
+}

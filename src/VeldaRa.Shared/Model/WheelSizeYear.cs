@@ -1,0 +1,8 @@
+namespace VeldaRa.Model
+{
+    public class WheelSizeYear
+    {
+        public int slug { get; set; }
+        public int name { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace VeldaRa.Style.Label
+{
+  [XamlCompilation(XamlCompilationOptions.Compile)]
+  public partial class UltraSmallDevicesLabel : ResourceDictionary
+  {
+    public static UltraSmallDevicesLabel SharedInstance { get; } = new UltraSmallDevicesLabel();
+  }
+}

@@ -1,0 +1,10 @@
+namespace VeldaRa.Views {
+    
+    
+    public partial class AccountPasswordPage : global::Xamarin.Forms.ContentPage {
+        
+        public AccountPasswordPage() {
+            this.InitializeComponent();
+        }
+    }
+}

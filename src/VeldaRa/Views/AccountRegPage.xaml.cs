@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace VeldaRa.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AccountRegPage
+    {
+        public AccountRegPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace VeldaRa.Views
+{
+    
+    public partial class EULAPage : ContentPage
+    {
+        public EULAPage()
+        {
+            InitializeComponent();
+        }
+    }
+    
+}

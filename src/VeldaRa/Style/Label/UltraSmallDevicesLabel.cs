@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace VeldaRa.Style.Label
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class UltraSmallDevicesLabel : ResourceDictionary
   {
     public static UltraSmallDevicesLabel SharedInstance { get; } = new UltraSmallDevicesLabel();

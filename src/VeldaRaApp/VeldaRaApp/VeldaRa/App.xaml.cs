@@ -7,17 +7,11 @@ using Prism;
 using Prism.Ioc;
 using Prism.DryIoc;
 using VeldaRa.Views;
-using VeldaRa.ViewModels.InfoLMS;
-using VeldaRa.ViewModels.Dortatro;
 using System.Security.Cryptography.X509Certificates;
 using VeldaRa.Service;
 using Refit;
-using VeldaRa.Repository;
 using Xamarin.Essentials;
 using XF.Material.Forms.UI.Dialogs.Configurations;
-using XF.Material.Forms.Resources;
-using XF.Material.Forms.UI.Dialogs;
-using XF.Material.Forms.Resources.Icons;
 using Plugin.StoreInfo;
 using System.Net;
 
@@ -65,7 +59,29 @@ namespace VeldaRa
             }
         }
 
+        public static new App Current { get { return (App)Xamarin.Forms.Application.Current; } }
+
         public App(IPlatformInitializer initializer) : base(initializer) { }
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterForNavigation<Xamarin.Forms.NavigationPage>();
+            containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
+            containerRegistry.RegisterForNavigation<EULAPage, EULAPageViewModel>();
+            containerRegistry.RegisterForNavigation<Views.PDF.EULA_PDFPage, PDF.ViewModels.EULA_PDFPageViewModel>();
+            containerRegistry.RegisterForNavigation<AccountRegPage, AccountRegPageViewModel>();
+            containerRegistry.RegisterForNavigation<AccountPasswordPage, AccountPasswordPageViewModel>();
+            containerRegistry.RegisterForNavigation<SelectMakePage, SelectMakePageViewModel>();
+            containerRegistry.RegisterForNavigation<SelectYearPage, SelectYearPageViewModel>();
+            containerRegistry.RegisterForNavigation<SelectCarModelPage, SelectCarModelPageViewModel>();
+            containerRegistry.RegisterForNavigation<SelectEnginePage, SelectEnginePageViewModel>();
+            containerRegistry.RegisterForNavigation<SelectTirePage, SelectTirePageViewModel>();
+            containerRegistry.RegisterForNavigation<VehicleInfoPage, VehicleInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<MountingOptionsPage>();
+            containerRegistry.RegisterForNavigation<FavoritePage, FavoritePageViewModel>();
+            containerRegistry.RegisterForNavigation<VersionHistoryPage, VersionHistoryPageViewModel>();
+            containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();
+        }
 
         protected override async void OnInitialized()
         {

@@ -1,6 +1,5 @@
 using System;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
 using Refit;
 using VeldaRa.Model;

@@ -2,7 +2,6 @@ using VeldaRa.Model;
 using VeldaRa.Resources;
 using VeldaRa.Service;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
 using Prism.Services;
 using XF.Material.Forms.UI.Dialogs;

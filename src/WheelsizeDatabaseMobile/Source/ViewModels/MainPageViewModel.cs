@@ -4,7 +4,6 @@ using VeldaRa.Resources;
 using VeldaRa.Service;
 using VeldaRa.Views;
 using Prism.Commands;
-using Prism.Common;
 using Prism.Navigation;
 using Prism.Services;
 using Refit;

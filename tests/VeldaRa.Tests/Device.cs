@@ -15,15 +15,14 @@ namespace VeldaRa.Tests
     // A new phone with the app freshly installed, on the network, pointed at the stand-in servers.
     public static class Device
     {
-        static readonly WebApplication Running = StartServers();
+        static readonly WebApplication Servers;
 
-        static WebApplication StartServers()
+        static Device()
         {
-            var servers = global::Servers.StandInServers.Start("http://127.0.0.1:0");
-            var address = servers.Urls.First().TrimEnd('/');
+            Servers = global::Servers.StandInServers.Start("http://127.0.0.1:0");
+            var address = Servers.Urls.First().TrimEnd('/');
             Environment.SetEnvironmentVariable("VELDARA_WHEELSIZE_URL", address + global::Servers.StandInServers.WheelSizePath);
             Environment.SetEnvironmentVariable("VELDARA_ACTIVATION_URL", address + global::Servers.StandInServers.ActivationPath);
-            return servers;
         }
 
         public static Phone Start(DisplayInfo? display = null)

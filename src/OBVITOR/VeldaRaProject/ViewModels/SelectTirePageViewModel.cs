@@ -334,6 +334,7 @@ namespace VeldaRa.ViewModels
             if (string.IsNullOrWhiteSpace(_searchText))
             {
                 TireList = ListTireUnfiltered;
+                TireInformation = ListTireUnfiltered;
                 return;
             }
 

@@ -12,6 +12,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using XF.Material.Forms.UI;
+using XF.Material.Forms.UI.Dialogs;
 
 namespace PhoneStandIn
 {
@@ -49,7 +50,7 @@ namespace PhoneStandIn
         // Runs code on the UI thread, as the platform does, and returns once the app is idle.
         public string Do(Action action)
         {
-            _ui.Run(action, () => Alert != null);
+            _ui.Run(action, () => Alert != null, () => MaterialDialog.Instance.Current != null);
             return Screen();
         }
 
@@ -236,8 +237,8 @@ namespace PhoneStandIn
         }
     }
 
-    // The UI thread: runs posted work in order; the app is idle when nothing is queued and every async void it
-    // started has finished, or when an alert waits for an answer.
+    // The UI thread: runs posted work in order; the app is idle when nothing is queued, every async void it
+    // started has finished and no loading dialog shows, or when an alert waits for an answer.
     sealed class UiThread : SynchronizationContext
     {
         readonly Queue<Action> _queue = new Queue<Action>();
@@ -276,7 +277,7 @@ namespace PhoneStandIn
             }
         }
 
-        public void Run(Action action, Func<bool> alertOpen)
+        public void Run(Action action, Func<bool> alertOpen, Func<bool> loading)
         {
             var previous = Current;
             SetSynchronizationContext(this);
@@ -290,7 +291,7 @@ namespace PhoneStandIn
                     {
                         while (_queue.Count == 0)
                         {
-                            if (Volatile.Read(ref _operations) == 0 || alertOpen())
+                            if (Volatile.Read(ref _operations) == 0 && !loading() || alertOpen())
                             {
                                 return;
                             }

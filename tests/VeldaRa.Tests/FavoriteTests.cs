@@ -1,0 +1,51 @@
+using System.Linq;
+using VeldaRa.Data;
+using VeldaRa.Model;
+using VeldaRa.Resources;
+using Xunit;
+
+namespace VeldaRa.Tests
+{
+    public class FavoriteTests
+    {
+        [Fact]
+        public void TheStarSavesTheVehicleAndTheFavoritePageReopensIt()
+        {
+            var phone = Device.Start();
+            Assert.Contains("(star_amarelo.png)", VehicleInfoTests.Choose(phone, "2 1 1 1 3"));
+            Assert.Contains("(fullstar_amarelo.png)", phone.Do("tap star_amarelo.png"));
+
+            var favorites = SelectVehicleTests.Rows(phone.Open("FavoritePage"));
+            var row = Assert.Single(favorites);
+            foreach (var value in new[] { "BMW", "2020", "3 Series", "320i [G20]", "EIXO [F] 225/40R19 93 Y EIXO [R] 255/35R19 96 Y (OEM RFT)" })
+            {
+                Assert.Contains(value, row);
+            }
+
+            var info = phone.Do("pick 1");
+            Assert.Contains("(fullstar_amarelo.png)", info);
+            Assert.Equal("EIXO [F] 225/40R19 93 Y EIXO [R] 255/35R19 96 Y (OEM RFT)", VehicleInfoTests.Values(info, "Tire").Single());
+            Assert.Equal("66.6mm", VehicleInfoTests.Values(info, "Hub").Single());
+
+            Assert.Contains("(star_amarelo.png)", phone.Do("tap fullstar_amarelo.png"));
+            Assert.Empty(SelectVehicleTests.Rows(phone.Do("back")));
+        }
+
+        [Fact]
+        public void FavoritesAreFoundAndDeletedByTheWholeVehicle()
+        {
+            Device.Start();
+            var table = new FavoriteTable();
+            var summer = new Favorite { fav_Make = "BMW", fav_Year = 2020, fav_Model = "3 Series", fav_Engine = "320i [G20]", fav_Tire = "225/50R17 98 Y", fav_MakeSlug = "bmw" };
+            var winter = new Favorite { fav_Make = "BMW", fav_Year = 2020, fav_Model = "3 Series", fav_Engine = "320i [G20]", fav_Tire = "205/60R16 96 H (WINTER)" };
+            table.insertFavorite(summer);
+            table.insertFavorite(winter);
+
+            Assert.Equal("bmw", table.GetFavorite("BMW", "2020", "3 Series", "320i [G20]", "225/50R17 98 Y").Single().fav_MakeSlug);
+            Assert.Empty(table.GetFavoriteListSlug("BMW", "2019", "3 Series", "320i [G20]", "225/50R17 98 Y"));
+
+            table.deleteFavorite(new Favorite { fav_Make = "BMW", fav_Year = 2020, fav_Model = "3 Series", fav_Engine = "320i [G20]", fav_Tire = "225/50R17 98 Y" });
+            Assert.Equal("205/60R16 96 H (WINTER)", table.GetFavoriteList().Single().fav_Tire);
+        }
+    }
+}

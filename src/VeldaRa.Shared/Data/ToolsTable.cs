@@ -58,6 +58,7 @@ namespace VeldaRa.Data
                                                            "FROM Tools                                        " +
                                                           "WHERE to_bolt = ?                                  " +
                                                             "AND ? BETWEEN to_Boltdiam AND to_boltdiammax      " +
+                                                            "AND to_type = 'Speed Plate'                      " +
                                                             "AND to_current = 'Y'                             " +
                                                       "ORDER BY to_brand", RimBolt, RimBoltDiam);
         }

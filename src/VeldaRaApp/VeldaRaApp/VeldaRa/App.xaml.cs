@@ -77,7 +77,7 @@ namespace VeldaRa
             containerRegistry.RegisterForNavigation<SelectEnginePage, SelectEnginePageViewModel>();
             containerRegistry.RegisterForNavigation<SelectTirePage, SelectTirePageViewModel>();
             containerRegistry.RegisterForNavigation<VehicleInfoPage, VehicleInfoPageViewModel>();
-            containerRegistry.RegisterForNavigation<MountingOptionsPage>();
+            containerRegistry.RegisterForNavigation<MountingOptionsPage, MountingOptionsPageViewModel>();
             containerRegistry.RegisterForNavigation<FavoritePage, FavoritePageViewModel>();
             containerRegistry.RegisterForNavigation<VersionHistoryPage, VersionHistoryPageViewModel>();
             containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();

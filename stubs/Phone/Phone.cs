@@ -54,7 +54,7 @@ namespace PhoneStandIn
             return Screen();
         }
 
-        // One user action: tap TEXT, type PLACEHOLDER=TEXT, pick N, choose ITEM, back.
+        // One user action: tap TEXT, type PLACEHOLDER=TEXT, pick N, choose ITEM, back (which cancels an open alert).
         public string Do(string action)
         {
             var space = action.IndexOf(' ');
@@ -81,7 +81,8 @@ namespace PhoneStandIn
                     step = picker == null ? null : (Action)(() => picker.SelectedItem = argument);
                     break;
                 case "back":
-                    step = () => Application.Current.MainPage.SendBackButtonPressed();
+                    var alert = Alert;
+                    step = alert != null ? () => alert.SetResult(false) : (Action)(() => Application.Current.MainPage.SendBackButtonPressed());
                     break;
                 default:
                     throw new ArgumentException("Unknown action: " + action);
@@ -167,6 +168,10 @@ namespace PhoneStandIn
             if (element is Image image && image.Source != null)
             {
                 return "(" + image.Source + ")";
+            }
+            if (element is VeldaRa.Control.PdfWebView pdf)
+            {
+                return "(" + pdf.Uri + ")";
             }
             if (element is InputView input)
             {

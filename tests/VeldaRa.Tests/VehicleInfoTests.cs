@@ -58,25 +58,26 @@ namespace VeldaRa.Tests
         }
 
         [Theory]
-        [InlineData("1 1 1 1 1", "Torque", "120 Nm  / 89lbf-ft")]
+        [InlineData("1 1 1 1 1", "Torque", "120 Nm  / 89lbf-ft", "Thread", "M14 mm x  1.5mm")]
         [InlineData("4 1 1 1 1", "Torque", "110  / 81.13 lbf-ft -  130 Nm / 95.88lbf-ft")]
-        [InlineData("1 1 1 1 1", "Thread", "M14 mm x  1.5mm")]
         [InlineData("2 1 1 2 2", "Offset", "40mm")]
-        [InlineData("3 1 1 1 1", "Offset", "---")]
-        [InlineData("3 1 1 1 1", "Thread", "---")]
-        [InlineData("3 1 1 1 1", "Torque", "---")]
-        [InlineData("3 1 1 1 1", "Pressure", "---")]
-        public void TheWheelDataFollowTheirRules(string rows, string title, string expected)
+        public void TheWheelDataFollowTheirRules(string rows, params string[] titlesAndValues)
         {
-            Assert.Equal(expected, Values(Choose(Device.Start(), rows), title).First());
+            var info = Choose(Device.Start(), rows);
+            for (int i = 0; i < titlesAndValues.Length; i += 2)
+            {
+                Assert.Equal(titlesAndValues[i + 1], Values(info, titlesAndValues[i]).First());
+            }
         }
 
         [Fact]
-        public void AVehicleWithNeitherHubNorBoltPatternHasNoMountingOptions()
+        public void AVehicleWithNothingKnownShowsDashesAndNoMountingOptions()
         {
             var info = Choose(Device.Start(), "3 1 1 1 1");
-            Assert.Equal("---", Values(info, "Hub").Single());
-            Assert.Equal("---", Values(info, "Bolt Pattern").Single());
+            foreach (var title in new[] { "Hub", "Bolt Pattern", "Offset", "Thread", "Torque", "Pressure" })
+            {
+                Assert.Equal("---", Values(info, title).Single());
+            }
             Assert.DoesNotContain("[" + AppResources.lbMountingOptions + "]", info);
             Assert.Contains("No mounting tools found for this vehicle", info);
         }

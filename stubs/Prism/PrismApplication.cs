@@ -13,8 +13,6 @@ namespace Prism.Ioc
 {
     public interface IContainerRegistry
     {
-        IContainerRegistry RegisterInstance(Type type, object instance);
-        IContainerRegistry Register(Type from, Type to);
         void RegisterForNavigation<TView>(string name = null) where TView : Page;
         void RegisterForNavigation<TView, TViewModel>(string name = null) where TView : Page;
     }
@@ -81,21 +79,8 @@ namespace Prism
 
     sealed class Container : IContainerRegistry, IContainerProvider
     {
-        readonly Dictionary<Type, Func<object>> _registrations = new Dictionary<Type, Func<object>>();
         readonly Dictionary<string, Type> _views = new Dictionary<string, Type>();
         readonly Dictionary<Type, Type> _viewModels = new Dictionary<Type, Type>();
-
-        public IContainerRegistry RegisterInstance(Type type, object instance)
-        {
-            _registrations[type] = () => instance;
-            return this;
-        }
-
-        public IContainerRegistry Register(Type from, Type to)
-        {
-            _registrations[from] = () => Resolve(to);
-            return this;
-        }
 
         public void RegisterForNavigation<TView>(string name = null) where TView : Page
         {
@@ -136,11 +121,6 @@ namespace Prism
 
         object Resolve(Type type, Page page)
         {
-            Func<object> registration;
-            if (_registrations.TryGetValue(type, out registration))
-            {
-                return registration();
-            }
             if (type == typeof(INavigationService))
             {
                 return new PageNavigationService(this, page);

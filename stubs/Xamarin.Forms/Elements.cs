@@ -262,19 +262,9 @@ namespace Xamarin.Forms
         public List<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
         public List<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
 
-        public static int GetRow(BindableObject bindable)
-        {
-            return (int)bindable.GetValue(RowProperty);
-        }
-
         public static void SetRow(BindableObject bindable, int value)
         {
             bindable.SetValue(RowProperty, value);
-        }
-
-        public static int GetColumn(BindableObject bindable)
-        {
-            return (int)bindable.GetValue(ColumnProperty);
         }
 
         public static void SetColumn(BindableObject bindable, int value)
@@ -345,7 +335,7 @@ namespace Xamarin.Forms
     }
 
     // The text properties that Label, Span, Button, Entry, SearchBar and Picker share.
-    public static class TextElement
+    static class TextElement
     {
         public static BindableProperty Text<T>()
         {

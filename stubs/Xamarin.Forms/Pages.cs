@@ -241,25 +241,11 @@ namespace Xamarin.Forms
         }
     }
 
-    public class ResourceDictionary : IEnumerable<KeyValuePair<string, object>>
+    public class ResourceDictionary
     {
         readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
         public ICollection<ResourceDictionary> MergedDictionaries { get; } = new List<ResourceDictionary>();
-
-        public object this[string key]
-        {
-            get
-            {
-                object value;
-                if (!TryGetValue(key, out value))
-                {
-                    throw new KeyNotFoundException("The resource '" + key + "' is not present in the dictionary.");
-                }
-                return value;
-            }
-            set { _values[key] = value; }
-        }
 
         public void Add(string key, object value)
         {
@@ -277,12 +263,6 @@ namespace Xamarin.Forms
             MergedDictionaries.Add(mergedDictionary);
         }
 
-        public bool ContainsKey(string key)
-        {
-            object value;
-            return TryGetValue(key, out value);
-        }
-
         public bool TryGetValue(string key, out object value)
         {
             if (_values.TryGetValue(key, out value))
@@ -297,16 +277,6 @@ namespace Xamarin.Forms
                 }
             }
             return false;
-        }
-
-        public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
-        {
-            return _values.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
         }
     }
 

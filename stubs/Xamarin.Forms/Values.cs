@@ -133,11 +133,6 @@ namespace Xamarin.Forms
         public double Right { get; }
         public double Bottom { get; }
 
-        public static implicit operator Thickness(double uniform)
-        {
-            return new Thickness(uniform);
-        }
-
         internal static Thickness Parse(string text)
         {
             var parts = Array.ConvertAll(text.Split(','), p => double.Parse(p, CultureInfo.InvariantCulture));
@@ -231,11 +226,6 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file)
         {
             return new ImageSource { File = file };
-        }
-
-        public static implicit operator ImageSource(string file)
-        {
-            return FromFile(file);
         }
 
         public override string ToString()

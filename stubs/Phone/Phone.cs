@@ -223,16 +223,7 @@ namespace PhoneStandIn
                 yield break;
             }
             yield return element;
-            if (element is Label)
-            {
-                yield break;
-            }
-            var children = element is ListView list ? list.TemplatedItems.Cast<Element>() : element.LogicalChildren;
-            if (element is ListView)
-            {
-                yield break;
-            }
-            foreach (var child in children)
+            foreach (var child in element.LogicalChildren)
             {
                 foreach (var descendant in Walk(child))
                 {

@@ -653,11 +653,6 @@ namespace Xamarin.Forms
             get { return _cells; }
         }
 
-        public override IEnumerable<Element> LogicalChildren
-        {
-            get { return Enumerable.Empty<Element>(); }
-        }
-
         protected override void OnPropertyChanged(string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);

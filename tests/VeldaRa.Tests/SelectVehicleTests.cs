@@ -63,6 +63,30 @@ namespace VeldaRa.Tests
         }
 
         [Fact]
+        public void WhenTheApiFailsEachListAlertsAndGoesBack()
+        {
+            var phone = Device.Start();
+            var api = Environment.GetEnvironmentVariable("VELDARA_WHEELSIZE_URL");
+            var back = phone.Screen();
+            try
+            {
+                foreach (var step in new Func<string>[] { () => phone.Open("SelectMakePage"), () => phone.Do("pick 2"), () => phone.Do("pick 1"), () => phone.Do("pick 1"), () => phone.Do("pick 1") })
+                {
+                    Environment.SetEnvironmentVariable("VELDARA_WHEELSIZE_URL", "http://127.0.0.1:1/v1/");
+                    Assert.Contains("!! " + AppResources.lbInformationMessageTitle + ": Server API connection failed.", step());
+                    Assert.Equal(back, phone.Do("tap OK"));
+                    Environment.SetEnvironmentVariable("VELDARA_WHEELSIZE_URL", api);
+                    back = step();
+                }
+                Assert.StartsWith("== Tire Info ==", back);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("VELDARA_WHEELSIZE_URL", api);
+            }
+        }
+
+        [Fact]
         public void WithoutNetworkPickingAlertsAndStays()
         {
             var phone = Device.Start();

@@ -97,7 +97,16 @@ namespace VeldaRa.ViewModels
             {
                 using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
                 {
-                    MakeList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllMakes(EndPoints.Key);
+                    try
+                    {
+                        MakeList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllMakes(EndPoints.Key);
+                    }
+                    catch (Exception)
+                    {
+                        await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                        await NavigationService.GoBackAsync();
+                        return;
+                    }
                     ListMakesUnfiltered = MakeList;
                     MakeSelect = null;
                 }

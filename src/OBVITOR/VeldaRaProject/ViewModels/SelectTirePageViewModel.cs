@@ -161,7 +161,17 @@ namespace VeldaRa.ViewModels
 
                 using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
                 {
-                    var _tire = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllVehicle(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString(), App.EngineSlug);
+                    List<WheelSizeVehicle> _tire;
+                    try
+                    {
+                        _tire = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllVehicle(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString(), App.EngineSlug);
+                    }
+                    catch (Exception)
+                    {
+                        await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                        await NavigationService.GoBackAsync();
+                        return;
+                    }
                     TireInformation = _tire;
                     for (int i = 0; i <= TireInformation[0].wheels.Count - 1; i++)
                     {

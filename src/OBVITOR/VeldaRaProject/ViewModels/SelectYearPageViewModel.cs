@@ -98,7 +98,16 @@ namespace VeldaRa.ViewModels
             {
                 using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
                 {
-                    YearList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllYears(EndPoints.Key, App.MakeSlug);
+                    try
+                    {
+                        YearList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllYears(EndPoints.Key, App.MakeSlug);
+                    }
+                    catch (Exception)
+                    {
+                        await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                        await NavigationService.GoBackAsync();
+                        return;
+                    }
                     YearsUnfiltered = YearList;
                     YearSelect = null;
                 }

@@ -41,7 +41,16 @@ namespace VeldaRa.ViewModels
             {
                 using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
                 {
-                    ModelList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllModel(EndPoints.Key, App.MakeSlug, App.YearSlug.ToString());
+                    try
+                    {
+                        ModelList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllModel(EndPoints.Key, App.MakeSlug, App.YearSlug.ToString());
+                    }
+                    catch (Exception)
+                    {
+                        await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                        await NavigationService.GoBackAsync();
+                        return;
+                    }
                     ModelList = ModelList.OrderBy(x => x.name).ToList();
                     ListModelUnfiltered = ModelList;
                     ModelSelect = null;

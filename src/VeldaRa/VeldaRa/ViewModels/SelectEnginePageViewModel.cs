@@ -41,7 +41,16 @@ namespace VeldaRa.ViewModels
             {
                 using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
                 {
-                    EngineList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllEngine(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString());
+                    try
+                    {
+                        EngineList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllEngine(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString());
+                    }
+                    catch (Exception)
+                    {
+                        await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                        await NavigationService.GoBackAsync();
+                        return;
+                    }
                     EngineList = EngineList
                                         .OrderBy(x => x.market.name)
                                         .ThenBy(n => n.trim)

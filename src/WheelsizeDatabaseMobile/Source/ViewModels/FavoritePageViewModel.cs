@@ -105,7 +105,16 @@ namespace VeldaRa.ViewModels
 
                 var RestApi = RestService.For<Service.IRestApi>(EndPoints.BaseUrl);
 
-                WheelSizeVehicleFavorite = await RestApi.GetAllVehicle(EndPoints.Key, _listFavoriteSlug[0].fav_MakeSlug, _listFavoriteSlug[0].fav_ModelSlug, _listFavoriteSlug[0].fav_YearSlug.ToString(), _listFavoriteSlug[0].fav_EngineSlug);
+                try
+                {
+                    WheelSizeVehicleFavorite = await RestApi.GetAllVehicle(EndPoints.Key, _listFavoriteSlug[0].fav_MakeSlug, _listFavoriteSlug[0].fav_ModelSlug, _listFavoriteSlug[0].fav_YearSlug.ToString(), _listFavoriteSlug[0].fav_EngineSlug);
+                }
+                catch (Exception)
+                {
+                    await _pageDialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, "Server API connection failed. Please, try again later !", "OK");
+                    IsEnable = true;
+                    return;
+                }
 
                 TireList.Clear();
 
@@ -262,6 +271,12 @@ namespace VeldaRa.ViewModels
                 }
 
                 var _TempTire = TireList.Find(x => x.listTire.ToLower() == FavoriteSelected.fav_Tire.ToLower());
+                if (_TempTire == null)
+                {
+                    await _pageDialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, FavoriteSelected.fav_Tire + " " + AppResources.lbWasNotFound, "OK");
+                    IsEnable = true;
+                    return;
+                }
 
                 App.Make = FavoriteSelected.fav_Make;
                 App.Year = FavoriteSelected.fav_Year;
@@ -269,6 +284,11 @@ namespace VeldaRa.ViewModels
                 App.Engine = FavoriteSelected.fav_Engine;
                 App.Market = _TempTire.market.name.Replace("domestic", "").Replace("Domestic", "");
                 App.Tire = _TempTire.listTire.ToUpper();
+                App.MakeSlug = _listFavoriteSlug[0].fav_MakeSlug;
+                App.YearSlug = _listFavoriteSlug[0].fav_YearSlug;
+                App.ModelSlug = _listFavoriteSlug[0].fav_ModelSlug;
+                App.EngineSlug = _listFavoriteSlug[0].fav_EngineSlug;
+                App.TireSlug = _listFavoriteSlug[0].fav_TireSlug;
 
 
                 var parameters = new NavigationParameters();

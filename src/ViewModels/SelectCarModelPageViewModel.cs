@@ -39,7 +39,7 @@ namespace VeldaRa.ViewModels
             base.OnNavigatedTo(parameters);
             if (ListModelUnfiltered == null)
             {
-                using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
+                using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, App.Current.LoadingConfiguration()))
                 {
                     try
                     {
@@ -59,7 +59,7 @@ namespace VeldaRa.ViewModels
         }
         async Task GetAllModelsByMakeYear()
         {
-            using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
+            using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, App.Current.LoadingConfiguration()))
             {
                 ModelList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllModel(EndPoints.Key, App.MakeSlug, App.YearSlug.ToString());
                 ListModelUnfiltered = ModelList;
@@ -91,7 +91,7 @@ namespace VeldaRa.ViewModels
         }
         async Task<bool> HasInternet()
         {
-            if ((App.Current as App).CheckConnection())
+            if (App.Current.CheckConnection())
             {
                 return true;
             }

@@ -39,7 +39,7 @@ namespace VeldaRa.ViewModels
             base.OnNavigatedTo(parameters);
             if (ListEngineUnfiltered == null)
             {
-                using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
+                using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, App.Current.LoadingConfiguration()))
                 {
                     try
                     {
@@ -63,7 +63,7 @@ namespace VeldaRa.ViewModels
 
         async Task GetAllEngineTrim()
         {
-            using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, (App.Current as App).LoadingConfiguration()))
+            using (await MaterialDialog.Instance.LoadingDialogAsync(AppResources.lbLoading, App.Current.LoadingConfiguration()))
             {
                 EngineList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllEngine(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString());
                 ListEngineUnfiltered = EngineList;
@@ -96,7 +96,7 @@ namespace VeldaRa.ViewModels
         }
         async Task<bool> HasInternet()
         {
-            if ((App.Current as App).CheckConnection())
+            if (App.Current.CheckConnection())
             {
                 return true;
             }

@@ -95,7 +95,7 @@ namespace VeldaRa.ViewModels
             base.OnNavigatedTo(parameters);
             if (ListMakesUnfiltered == null)
             {
-                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
+                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
                 {
                     try
                     {
@@ -141,7 +141,7 @@ namespace VeldaRa.ViewModels
         }
         async Task<bool> HasInternet()
         {
-            if (((App)Prism.PrismApplicationBase.Current).CheckConnection())
+            if (App.Current.CheckConnection())
                 return true;
             else
             {

@@ -159,7 +159,7 @@ namespace VeldaRa.ViewModels
             if (ListTireUnfiltered == null)
             {
 
-                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
+                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
                 {
                     List<WheelSizeVehicle> _tire;
                     try
@@ -329,7 +329,7 @@ namespace VeldaRa.ViewModels
         }
         async Task<bool> HasInternet()
         {
-            if (((App)Prism.PrismApplicationBase.Current).CheckConnection())
+            if (App.Current.CheckConnection())
                 return true;
             else
             {

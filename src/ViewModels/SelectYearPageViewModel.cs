@@ -96,7 +96,7 @@ namespace VeldaRa.ViewModels
             base.OnNavigatedTo(parameters);
             if (YearsUnfiltered == null)
             {
-                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
+                using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
                 {
                     try
                     {
@@ -115,7 +115,7 @@ namespace VeldaRa.ViewModels
         }
         async Task GetAllYearMakeByAPI()
         {
-            using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)Prism.PrismApplicationBase.Current).LoadingConfiguration()))
+            using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
             {
                 YearList = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllYears(EndPoints.Key, App.MakeSlug);
                 YearsUnfiltered = YearList;
@@ -137,7 +137,7 @@ namespace VeldaRa.ViewModels
         }
         async Task<bool> HasInternet()
         {
-            if (((App)Prism.PrismApplicationBase.Current).CheckConnection())
+            if (App.Current.CheckConnection())
                 return true;
             else
             {

@@ -56,7 +56,7 @@ namespace VeldaRa.ViewModels
 
         public override async void OnNavigatedTo(INavigationParameters parameters)
 		{
-			using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: ((App)App.Current).LoadingConfiguration()))
+			using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
 			{
 				if (parameters.ContainsKey("vehicle"))
 				{

@@ -163,10 +163,7 @@ namespace VeldaRa
         private static bool CheckScreenSize()
         {
             var displayInfo = DeviceDisplay.MainDisplayInfo;
-            var width = DeviceDisplay.MainDisplayInfo.Width / DeviceDisplay.MainDisplayInfo.Density;
-            var height = DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density;
-            var widthpixels = displayInfo.Width;
-            var heightpixels = displayInfo.Height;
+            var width = displayInfo.Width / displayInfo.Density;
 
             if (width <= 375)
                 return true;

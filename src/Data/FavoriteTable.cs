@@ -19,13 +19,13 @@ namespace VeldaRa.Data
         public List<Favorite> GetFavoriteListSlug(string make, string year, string model, string engine, string tire)
         {
 
-            return App.Database._database.Query<Favorite>("SELECT * FROM Favorite WHERE fav_Make = ? and fav_Model = ? and fav_Tire = ? and fav_Year = ? and fav_Engine = ?", make, model, tire, year.ToString(), engine);
+            return App.Database._database.Query<Favorite>("SELECT * FROM Favorite WHERE fav_Make = ? and fav_Model = ? and fav_Tire = ? and fav_Year = ? and fav_Engine = ?", make, model, tire, year, engine);
 
         }
         public List<Favorite> GetFavorite(string make, string year, string model, string engine, string tire)
         {
 
-            return App.Database._database.Query<Favorite>("SELECT * FROM Favorite WHERE fav_Make = ? and fav_Model = ? and fav_Tire = ? and fav_Year = ? and fav_Engine = ?", make, model, tire, year.ToString(), engine);
+            return App.Database._database.Query<Favorite>("SELECT * FROM Favorite WHERE fav_Make = ? and fav_Model = ? and fav_Tire = ? and fav_Year = ? and fav_Engine = ?", make, model, tire, year, engine);
 
         }
         public int insertFavorite(Favorite _favorite)

@@ -83,7 +83,7 @@ namespace VeldaRa.ViewModels
             var _favoriteTable = new Data.FavoriteTable();
 
 
-            using (var progress = await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
+            using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
             {
                 ListFavorite = _favoriteTable.GetFavoriteList();
             }
@@ -98,7 +98,7 @@ namespace VeldaRa.ViewModels
 
             if (!App.Current.CheckConnection()) { await _pageDialogService.DisplayAlertAsync("Network", AppResources.lbWifiConnection, "Ok"); IsEnable = true; return; }
 
-            using (var progress = await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
+            using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
             {
                 var _favoriteTable = new Data.FavoriteTable();
                 var _listFavoriteSlug = _favoriteTable.GetFavoriteListSlug(FavoriteSelected.fav_Make, FavoriteSelected.fav_Year.ToString(), FavoriteSelected.fav_Model, FavoriteSelected.fav_Engine, FavoriteSelected.fav_Tire);

@@ -161,10 +161,9 @@ namespace VeldaRa.ViewModels
 
                 using (await MaterialDialog.Instance.LoadingDialogAsync(message: AppResources.lbLoading, configuration: App.Current.LoadingConfiguration()))
                 {
-                    List<WheelSizeVehicle> _tire;
                     try
                     {
-                        _tire = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllVehicle(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString(), App.EngineSlug);
+                        TireInformation = await RestService.For<IRestApi>(EndPoints.BaseUrl).GetAllVehicle(EndPoints.Key, App.MakeSlug, App.ModelSlug, App.YearSlug.ToString(), App.EngineSlug);
                     }
                     catch (Exception)
                     {
@@ -172,7 +171,6 @@ namespace VeldaRa.ViewModels
                         await NavigationService.GoBackAsync();
                         return;
                     }
-                    TireInformation = _tire;
                     for (int i = 0; i <= TireInformation[0].wheels.Count - 1; i++)
                     {
                         WheelSizeVehicle myNewClass = new WheelSizeVehicle();
@@ -309,7 +307,7 @@ namespace VeldaRa.ViewModels
                     }
                 }
                 TireInformation = TireList.OrderBy(x => x.listTire).ToList();
-                ListTireUnfiltered = TireList.OrderBy(x => x.listTire).ToList(); ;
+                ListTireUnfiltered = TireList.OrderBy(x => x.listTire).ToList();
                 TireSelect = null;
             }
         }

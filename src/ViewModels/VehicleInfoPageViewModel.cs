@@ -103,7 +103,7 @@ namespace VeldaRa.ViewModels
 
 				if (VehicleInformation.wheels[0].front.rim != null && VehicleInformation.wheels[0].front.rim != "")
 				{
-					Diameter = VehicleInformation.wheels[0].front.rim.ToString() + "mm";
+					Diameter = VehicleInformation.wheels[0].front.rim + "mm";
 				}
 				else
 				{
@@ -163,7 +163,7 @@ namespace VeldaRa.ViewModels
 				}
 				else
 				{
-					Offset = $"{AppResources.lbEixoFront} {VehicleInformation.wheels[0].front.rim_offset ?? null}mm | {AppResources.lbEixoRear} {VehicleInformation.wheels[0].rear.rim_offset ?? null}mm";
+					Offset = $"{AppResources.lbEixoFront} {VehicleInformation.wheels[0].front.rim_offset}mm | {AppResources.lbEixoRear} {VehicleInformation.wheels[0].rear.rim_offset}mm";
 				}
 				if (VehicleInformation.wheels[0].front.rim_width != null)
 				{

@@ -173,135 +173,135 @@ namespace VeldaRa.ViewModels
                     }
                     for (int i = 0; i <= TireInformation[0].wheels.Count - 1; i++)
                     {
-                        WheelSizeVehicle myNewClass = new WheelSizeVehicle();
+                        WheelSizeVehicle tireItem = new WheelSizeVehicle();
                         if (TireInformation[0].wheels[i].front.tire != "" && TireInformation[0].wheels[i].rear.tire == "")
                         {
-                            myNewClass.LabelF = "";
-                            myNewClass.LabelR = "";
-                            myNewClass.listTire = TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
-                            myNewClass.listTireF = TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
+                            tireItem.LabelF = "";
+                            tireItem.LabelR = "";
+                            tireItem.listTire = TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
+                            tireItem.listTireF = TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
                             if (TireInformation[0].wheels[i].is_recommended_for_winter)
                             {
-                                myNewClass.listTire += " (Winter";
-                                myNewClass.listTireF += " (Winter";
+                                tireItem.listTire += " (Winter";
+                                tireItem.listTireF += " (Winter";
                                 if (TireInformation[0].wheels[i].is_runflat_tires)
                                 {
-                                    myNewClass.listTire += " OEM RFT)";
-                                    myNewClass.listTireF += " OEM RFT)";
+                                    tireItem.listTire += " OEM RFT)";
+                                    tireItem.listTireF += " OEM RFT)";
                                 }
                                 else
                                 {
-                                    myNewClass.listTire += ")";
-                                    myNewClass.listTireF += ")";
+                                    tireItem.listTire += ")";
+                                    tireItem.listTireF += ")";
                                 }
 
 
                             }
                             else if (TireInformation[0].wheels[i].is_runflat_tires)
                             {
-                                myNewClass.listTire += " (OEM RFT)";
-                                myNewClass.listTireF += " (OEM RFT)";
+                                tireItem.listTire += " (OEM RFT)";
+                                tireItem.listTireF += " (OEM RFT)";
                             }
-                            myNewClass.listTireR = "";
-                            myNewClass.body = TireInformation[0].body;
-                            myNewClass.trim = TireInformation[0].trim;
-                            myNewClass.stud_holes = TireInformation[0].stud_holes;
-                            myNewClass.pcd = TireInformation[0].pcd;
-                            myNewClass.wheels.Add(TireInformation[0].wheels[i]);
-                            myNewClass.bolt_pattern = TireInformation[0].bolt_pattern;
-                            myNewClass.centre_bore = TireInformation[0].centre_bore;
-                            myNewClass.engine_code = TireInformation[0].engine_code;
-                            myNewClass.engine_type = TireInformation[0].engine_type;
-                            myNewClass.lock_text = TireInformation[0].lock_text;
-                            myNewClass.lock_type = TireInformation[0].lock_type;
-                            myNewClass.slug = TireInformation[0].slug;
-                            myNewClass.torque = TireInformation[0].torque;
+                            tireItem.listTireR = "";
+                            tireItem.body = TireInformation[0].body;
+                            tireItem.trim = TireInformation[0].trim;
+                            tireItem.stud_holes = TireInformation[0].stud_holes;
+                            tireItem.pcd = TireInformation[0].pcd;
+                            tireItem.wheels.Add(TireInformation[0].wheels[i]);
+                            tireItem.bolt_pattern = TireInformation[0].bolt_pattern;
+                            tireItem.centre_bore = TireInformation[0].centre_bore;
+                            tireItem.engine_code = TireInformation[0].engine_code;
+                            tireItem.engine_type = TireInformation[0].engine_type;
+                            tireItem.lock_text = TireInformation[0].lock_text;
+                            tireItem.lock_type = TireInformation[0].lock_type;
+                            tireItem.slug = TireInformation[0].slug;
+                            tireItem.torque = TireInformation[0].torque;
                             TireList.Add(new WheelSizeVehicle
                             {
                                 ID = i,
-                                listTire = myNewClass.listTire,
-                                listTireF = myNewClass.listTireF,
-                                listTireR = myNewClass.listTireR,
-                                LabelF = myNewClass.LabelF,
-                                LabelR = myNewClass.LabelR,
-                                body = myNewClass.body,
-                                trim = myNewClass.trim,
-                                stud_holes = myNewClass.stud_holes,
-                                pcd = myNewClass.pcd,
-                                wheels = myNewClass.wheels,
-                                bolt_pattern = myNewClass.bolt_pattern,
-                                centre_bore = myNewClass.centre_bore,
-                                engine_code = myNewClass.engine_code,
-                                engine_type = myNewClass.engine_type,
-                                lock_text = myNewClass.lock_text,
-                                lock_type = myNewClass.lock_type,
-                                slug = myNewClass.slug,
-                                torque = myNewClass.torque
+                                listTire = tireItem.listTire,
+                                listTireF = tireItem.listTireF,
+                                listTireR = tireItem.listTireR,
+                                LabelF = tireItem.LabelF,
+                                LabelR = tireItem.LabelR,
+                                body = tireItem.body,
+                                trim = tireItem.trim,
+                                stud_holes = tireItem.stud_holes,
+                                pcd = tireItem.pcd,
+                                wheels = tireItem.wheels,
+                                bolt_pattern = tireItem.bolt_pattern,
+                                centre_bore = tireItem.centre_bore,
+                                engine_code = tireItem.engine_code,
+                                engine_type = tireItem.engine_type,
+                                lock_text = tireItem.lock_text,
+                                lock_type = tireItem.lock_type,
+                                slug = tireItem.slug,
+                                torque = tireItem.torque
                             }) ;
                         }
                         else if(TireInformation[0].wheels[i].front.tire != "" && TireInformation[0].wheels[i].rear.tire != "")
                         {
-                            myNewClass.listTire = AppResources.lbEixoF + " " + TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index + " " + AppResources.lbEixoR + " " + TireInformation[0].wheels[i].rear.tire + " " + TireInformation[0].wheels[i].rear.load_index.ToString() + " " + TireInformation[0].wheels[i].rear.speed_index;
-                            myNewClass.LabelF = AppResources.lbEixoF+" ";
-                            myNewClass.LabelR = " " + AppResources.lbEixoR + " ";
-                            myNewClass.listTireF = TireInformation[0].wheels[i].front.tire +" "+ TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
-                            myNewClass.listTireR = TireInformation[0].wheels[i].rear.tire +" "+ TireInformation[0].wheels[i].rear.load_index.ToString()+" "+ TireInformation[0].wheels[i].rear.speed_index;
+                            tireItem.listTire = AppResources.lbEixoF + " " + TireInformation[0].wheels[i].front.tire + " " + TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index + " " + AppResources.lbEixoR + " " + TireInformation[0].wheels[i].rear.tire + " " + TireInformation[0].wheels[i].rear.load_index.ToString() + " " + TireInformation[0].wheels[i].rear.speed_index;
+                            tireItem.LabelF = AppResources.lbEixoF+" ";
+                            tireItem.LabelR = " " + AppResources.lbEixoR + " ";
+                            tireItem.listTireF = TireInformation[0].wheels[i].front.tire +" "+ TireInformation[0].wheels[i].front.load_index.ToString() + " " + TireInformation[0].wheels[i].front.speed_index;
+                            tireItem.listTireR = TireInformation[0].wheels[i].rear.tire +" "+ TireInformation[0].wheels[i].rear.load_index.ToString()+" "+ TireInformation[0].wheels[i].rear.speed_index;
                             if (TireInformation[0].wheels[i].is_recommended_for_winter)
                             {
-                                myNewClass.listTire += " (Winter";
-                                myNewClass.listTireR += " (Winter";
+                                tireItem.listTire += " (Winter";
+                                tireItem.listTireR += " (Winter";
                                 if (TireInformation[0].wheels[i].is_runflat_tires)
                                 {
-                                    myNewClass.listTire += " OEM RFT)";
-                                    myNewClass.listTireR += " OEM RFT)";
+                                    tireItem.listTire += " OEM RFT)";
+                                    tireItem.listTireR += " OEM RFT)";
                                 }
                                 else
                                 {
-                                    myNewClass.listTire += ")";
-                                    myNewClass.listTireR += ")";
+                                    tireItem.listTire += ")";
+                                    tireItem.listTireR += ")";
                                 }
 
 
                             }
                             else if (TireInformation[0].wheels[i].is_runflat_tires)
                             {
-                                myNewClass.listTire += " (OEM RFT)";
-                                myNewClass.listTireR += " (OEM RFT)";
+                                tireItem.listTire += " (OEM RFT)";
+                                tireItem.listTireR += " (OEM RFT)";
                             }
-                            myNewClass.body = TireInformation[0].body;
-                            myNewClass.trim = TireInformation[0].trim;
-                            myNewClass.stud_holes = TireInformation[0].stud_holes;
-                            myNewClass.pcd = TireInformation[0].pcd;
-                            myNewClass.wheels.Add(TireInformation[0].wheels[i]);
-                            myNewClass.bolt_pattern = TireInformation[0].bolt_pattern;
-                            myNewClass.centre_bore = TireInformation[0].centre_bore;
-                            myNewClass.engine_code = TireInformation[0].engine_code;
-                            myNewClass.engine_type = TireInformation[0].engine_type;
-                            myNewClass.lock_text = TireInformation[0].lock_text;
-                            myNewClass.lock_type = TireInformation[0].lock_type;
-                            myNewClass.slug = TireInformation[0].slug;
-                            myNewClass.torque = TireInformation[0].torque;
+                            tireItem.body = TireInformation[0].body;
+                            tireItem.trim = TireInformation[0].trim;
+                            tireItem.stud_holes = TireInformation[0].stud_holes;
+                            tireItem.pcd = TireInformation[0].pcd;
+                            tireItem.wheels.Add(TireInformation[0].wheels[i]);
+                            tireItem.bolt_pattern = TireInformation[0].bolt_pattern;
+                            tireItem.centre_bore = TireInformation[0].centre_bore;
+                            tireItem.engine_code = TireInformation[0].engine_code;
+                            tireItem.engine_type = TireInformation[0].engine_type;
+                            tireItem.lock_text = TireInformation[0].lock_text;
+                            tireItem.lock_type = TireInformation[0].lock_type;
+                            tireItem.slug = TireInformation[0].slug;
+                            tireItem.torque = TireInformation[0].torque;
                             TireList.Add(new WheelSizeVehicle
                             {
                                 ID = i,
-                                listTire = myNewClass.listTire,
-                                listTireF = myNewClass.listTireF,
-                                listTireR = myNewClass.listTireR,
-                                LabelF = myNewClass.LabelF,
-                                LabelR = myNewClass.LabelR,
-                                body = myNewClass.body,
-                                trim = myNewClass.trim,
-                                stud_holes = myNewClass.stud_holes,
-                                pcd = myNewClass.pcd,
-                                wheels = myNewClass.wheels,
-                                bolt_pattern = myNewClass.bolt_pattern,
-                                centre_bore = myNewClass.centre_bore,
-                                engine_code = myNewClass.engine_code,
-                                engine_type = myNewClass.engine_type,
-                                lock_text = myNewClass.lock_text,
-                                lock_type = myNewClass.lock_type,
-                                slug = myNewClass.slug,
-                                torque = myNewClass.torque
+                                listTire = tireItem.listTire,
+                                listTireF = tireItem.listTireF,
+                                listTireR = tireItem.listTireR,
+                                LabelF = tireItem.LabelF,
+                                LabelR = tireItem.LabelR,
+                                body = tireItem.body,
+                                trim = tireItem.trim,
+                                stud_holes = tireItem.stud_holes,
+                                pcd = tireItem.pcd,
+                                wheels = tireItem.wheels,
+                                bolt_pattern = tireItem.bolt_pattern,
+                                centre_bore = tireItem.centre_bore,
+                                engine_code = tireItem.engine_code,
+                                engine_type = tireItem.engine_type,
+                                lock_text = tireItem.lock_text,
+                                lock_type = tireItem.lock_type,
+                                slug = tireItem.slug,
+                                torque = tireItem.torque
                             });
                         }
                     }

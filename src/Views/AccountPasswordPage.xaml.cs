@@ -1,7 +1,9 @@
+using Xamarin.Forms;
+
 namespace VeldaRa.Views {
     
     
-    public partial class AccountPasswordPage : global::Xamarin.Forms.ContentPage {
+    public partial class AccountPasswordPage : ContentPage {
         
         public AccountPasswordPage() {
             this.InitializeComponent();

@@ -1,9 +1,12 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace VeldaRa.Style.Image {
     /// <summary>
     ///Image Size Ultra Small Devices  
     /// </summary>
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class UltraSmallDevicesImage : global::Xamarin.Forms.ResourceDictionary {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class UltraSmallDevicesImage : ResourceDictionary {
         
         public UltraSmallDevicesImage() {
             this.InitializeComponent();

@@ -20,7 +20,7 @@ namespace VeldaRa
     public partial class App : PrismApplication
     {
         MaterialLoadingDialogConfiguration LoadingDialogConfiguration;
-        const int smallWightResolution = 1280;
+        const int smallWidthResolution = 1280;
         const int smallHeightResolution = 800;
 
         public static string MakeSlug { get; set; }

@@ -34,8 +34,8 @@ namespace VeldaRa.Data
         }
         public int deleteFavorite(Favorite _favorite)
         {
-            var parameter = App.Database._database.Table<Favorite>().Where(x => x.fav_Make == _favorite.fav_Make && x.fav_Year == _favorite.fav_Year && x.fav_Model == _favorite.fav_Model && x.fav_Engine == _favorite.fav_Engine && x.fav_Tire == _favorite.fav_Tire).FirstOrDefault();
-            return App.Database._database.Delete(parameter);
+            var favorite = App.Database._database.Table<Favorite>().Where(x => x.fav_Make == _favorite.fav_Make && x.fav_Year == _favorite.fav_Year && x.fav_Model == _favorite.fav_Model && x.fav_Engine == _favorite.fav_Engine && x.fav_Tire == _favorite.fav_Tire).FirstOrDefault();
+            return App.Database._database.Delete(favorite);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace VeldaRa
 
         public static string Market { get; set; }
 
-        public static int AppStoreVersion { get; set; }
+        public static Version AppStoreVersion { get; set; }
 
         static BDConnection database;
 
@@ -126,10 +126,10 @@ namespace VeldaRa
             }
             catch (Exception e)
             {
-                
+                return;
             }
 
-            AppStoreVersion = Convert.ToInt32(StoreVersionInfo.Replace(".", ""));
+            AppStoreVersion = new Version(StoreVersionInfo);
         }
 
         private void LoadStyles()

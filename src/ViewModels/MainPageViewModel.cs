@@ -47,7 +47,7 @@ namespace VeldaRa.ViewModels
             }
             else
             {
-                if (App.AppStoreVersion > Convert.ToInt32(VersionTracking.CurrentVersion.Replace(".", "")))
+                if (App.AppStoreVersion > new Version(VersionTracking.CurrentVersion))
                 {
                     await _dialogService.DisplayAlertAsync(AppResources.lbInformationMessageTitle, AppResources.lbNewVersionStore, "OK");
                 }

@@ -222,6 +222,10 @@ namespace VeldaRa.ViewModels
 						{
 							TirePressure = VehicleInformation.wheels[0].front.tire_pressure.psi.ToString() + " PSI";
 						}
+						else
+						{
+							TirePressure = "---";
+						}
 					}
 					else
 					{
@@ -255,6 +259,10 @@ namespace VeldaRa.ViewModels
 						{
 							TirePressure = VehicleInformation.wheels[0].front.tire_pressure.psi.ToString() + " PSI";
 						}
+						else
+						{
+							TirePressure = "---";
+						}
 					}
 					else
 					{
@@ -281,6 +289,10 @@ namespace VeldaRa.ViewModels
 						if (VehicleInformation.wheels[0].rear.tire_pressure.psi != -99)
 						{
 							TirePressureRear = VehicleInformation.wheels[0].rear.tire_pressure.psi.ToString() + " PSI";
+						}
+						else
+						{
+							TirePressureRear = "---";
 						}
 					}
 					else

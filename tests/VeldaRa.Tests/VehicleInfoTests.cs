@@ -60,7 +60,8 @@ namespace VeldaRa.Tests
         [Theory]
         [InlineData("1 1 1 1 1", "Torque", "120 Nm  / 89lbf-ft", "Thread", "M14 mm x  1.5mm")]
         [InlineData("4 1 1 1 1", "Torque", "110  / 81.13 lbf-ft -  130 Nm / 95.88lbf-ft")]
-        [InlineData("2 1 1 2 2", "Offset", "40mm")]
+        [InlineData("4 1 1 1 2", "Pressure", "---")]
+        [InlineData("2 1 1 2 2", "Offset", "40mm", "Pressure", "---")]
         public void TheWheelDataFollowTheirRules(string rows, params string[] titlesAndValues)
         {
             var info = Choose(Device.Start(), rows);

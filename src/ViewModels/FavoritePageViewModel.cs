@@ -118,7 +118,7 @@ namespace VeldaRa.ViewModels
 
                 TireList.Clear();
 
-                for (int i = 0; i <= WheelSizeVehicleFavorite[0].wheels.Count - 1; i++)
+                for (int i = 0; WheelSizeVehicleFavorite.Count > 0 && i <= WheelSizeVehicleFavorite[0].wheels.Count - 1; i++)
                 {
                     WheelSizeVehicle _TempWheelSizeVehicleFavorite = new WheelSizeVehicle();
                     if (WheelSizeVehicleFavorite[0].wheels[i].front.tire != "" && WheelSizeVehicleFavorite[0].wheels[i].rear.tire == "")

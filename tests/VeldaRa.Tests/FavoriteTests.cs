@@ -45,6 +45,7 @@ namespace VeldaRa.Tests
             {
                 new FavoriteTable().insertFavorite(new Favorite { fav_Make = "BMW", fav_Year = 2020, fav_Model = "3 Series", fav_Engine = "320i [G20]", fav_Tire = tire, fav_MakeSlug = "bmw", fav_YearSlug = 2020, fav_ModelSlug = "3-series", fav_EngineSlug = "3-series-2020-320i-eudm" });
             }
+            new FavoriteTable().insertFavorite(new Favorite { fav_Make = "BMW", fav_Year = 2020, fav_Model = "3 Series", fav_Engine = "318d [F30]", fav_Tire = "225/50R17 94 W (OEM RFT)", fav_MakeSlug = "bmw", fav_YearSlug = 2020, fav_ModelSlug = "3-series", fav_EngineSlug = "3-series-2020-318d-eudm" });
             phone.Open("FavoritePage");
             var api = Environment.GetEnvironmentVariable("VELDARA_WHEELSIZE_URL");
             try
@@ -58,6 +59,8 @@ namespace VeldaRa.Tests
             }
             phone.Do("tap OK");
             Assert.Contains("!! " + AppResources.lbInformationMessageTitle + ": 195/65R15 91 H " + AppResources.lbWasNotFound, phone.Do("pick 1"));
+            phone.Do("tap OK");
+            Assert.Contains("!! " + AppResources.lbInformationMessageTitle + ": 225/50R17 94 W (OEM RFT) " + AppResources.lbWasNotFound, phone.Do("pick 3"));
             phone.Do("tap OK");
             Assert.Equal("225/50R17 98 Y (OEM RFT)", VehicleInfoTests.Values(phone.Do("pick 2"), "Tire").Single());
         }
